@@ -1,0 +1,19 @@
+namespace ELDETEC.Utils
+{
+	/// <summary>
+	/// Plain class singleton, made on first use.
+	/// </summary>
+	public class Singleton<T> where T : class, new()
+	{
+		private static T instance;
+
+		public static T Instance {
+			get {
+				if(instance == null) {
+					instance = new T();
+				}
+				return instance;
+			}
+		}
+	}
+}
