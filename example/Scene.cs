@@ -56,21 +56,21 @@ public class Scene
 		Make("AdListener", null).AddComponent<AdListener>();
 		Make("DebugConsole", null).AddComponent<DebugConsole>();
 
-		// The field: walls round the first floor, reaching into it so that nothing slips between,
-		// four floors each smaller, and the broken copies of the first three, a part each, hanging
-		// under their floor so that they fall clear of it.
+		// The field: thick walls standing on the first floor's rim, four thick floors each smaller (a
+		// floor that tilts up under the egg lifts it), and the broken copies of the first three, a
+		// part each, hanging under their floor so that they fall clear of it.
 		var field = Make("Field", null).AddComponent<FieldController>();
 		field.wallsCtrl = Make("Walls", field.gameObject).AddComponent<WallsController>();
 		for(int i = 0; i < 4; i++) {
 			var rotation = Quaternion.Euler(0f, 90f * i, 0f);
-			var wall = Part("Wall" + i, field.wallsCtrl.gameObject, rotation * new Vector3(0.52f, 0.05f, 0f), new Vector3(0.1f, 0.3f, 1.2f));
+			var wall = Part("Wall" + i, field.wallsCtrl.gameObject, rotation * new Vector3(0.2f, 0f, 0f), new Vector3(0.1f, 0.2f, 0.5f));
 			wall.transform.localRotation = rotation;
 		}
-		float[] sizes = { 1f, 0.8f, 0.6f, 0.4f };
-		field.fields = sizes.Select((s, i) => Box(Make("Floor" + i, field.gameObject), new Vector3(0f, -0.05f, 0f), new Vector3(s, 0.1f, s))).ToArray();
+		float[] sizes = { 0.5f, 0.4f, 0.3f, 0.2f };
+		field.fields = sizes.Select((s, i) => Box(Make("Floor" + i, field.gameObject), new Vector3(0f, -0.125f, 0f), new Vector3(s, 0.25f, s))).ToArray();
 		field.brokenFields = sizes.Take(3).Select((s, i) => {
 			var broken = Make("BrokenFloor" + i, field.gameObject);
-			Part("Part", broken, new Vector3(0f, -0.1f, 0f), new Vector3(s, 0.1f, s)).GetComponent<BoxCollider>().center = new Vector3(0f, 0.05f, 0f);
+			Part("Part", broken, new Vector3(0f, -0.25f, 0f), new Vector3(s, 0.25f, s)).GetComponent<BoxCollider>().center = new Vector3(0f, 0.125f, 0f);
 			return broken.AddComponent<BrokenPartsFieldController>();
 		}).ToArray();
 		field.fieldDustRoot = Make("FieldDust", null).transform;

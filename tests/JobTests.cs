@@ -55,7 +55,7 @@ public class JobTests
 		play.Do("tilt 1 0", "wait 1");
 		Assert.Equal(360f - 10f, field.localRotation.eulerAngles.z, 3);
 		Assert.True(field.localPosition.x > 0.1f);
-		Assert.True(Play.Egg.x > 0.3f);
+		Assert.True(Play.Egg.x - field.position.x > 0.1f);
 	}
 
 	[Fact]
