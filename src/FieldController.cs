@@ -148,10 +148,10 @@ public class FieldController : SingletonMonoBehaviour<FieldController> {
 
 		// Tilt input, wind and ball weight add together, then are clamped to ±rotateLimit degrees;
 		// position is not clamped.
-		rotate.x = rotateLimit * ( Input.acceleration.y + wind.y + direction.y * momentum );
+		rotate.x = rotateLimit * ( Input.acceleration.y + wind.y + direction.z * momentum );
 		rotate.z = -rotateLimit * ( Input.acceleration.x + wind.x + direction.x * momentum);
 		position.x = moveLimit * (Input.acceleration.x + wind.x + direction.x* momentum);
-		position.z = moveLimit * (Input.acceleration.y + wind.y + direction.y* momentum);
+		position.z = moveLimit * (Input.acceleration.y + wind.y + direction.z* momentum);
 
 		rotate.x = Mathf.Clamp( rotate.x, -rotateLimit, rotateLimit );
 		rotate.z = Mathf.Clamp( rotate.z, -rotateLimit, rotateLimit );

@@ -21,5 +21,9 @@ public class MarukageController : MonoBehaviour
 
 	// Update is called once per frame
 	void Update () {
+		if(this.isReserved) {
+			this.transform.position = this.reservePositon;
+			this.isReserved = false;
+		}
 	}
 }

@@ -132,4 +132,32 @@ public class RuleTests
 		Assert.Equal(new Vector3(1f, 2f, 0f), ELDETEC.Math.Mathf.Approach(out finished, new Vector3(1f, 2f, 0f), new Vector3(1f, 1.999f, 0f), 0.1f, 0.01f));
 		Assert.True(finished);
 	}
+
+	[Fact]
+	public void TheEggsWeightTipsTheFieldAlongBothAxes() {
+		var play = new Play();
+		play.StartGame();
+		var field = Play.Get<FieldController>().transform;
+		var egg = Play.Get<FieldController>().ballCtrl.GetBallTransform();
+		egg.position = new Vector3(0.1f, 0f, 0f);
+		play.Do("wait 0.02");
+		Assert.Equal(360f - 10f * 0.1f * 0.06f * 15f, field.localRotation.eulerAngles.z, 2);
+		egg.position = new Vector3(0f, 0f, 0.1f);
+		play.Do("wait 0.02");
+		Assert.Equal(10f * 0.1f * 0.06f * 15f, field.localRotation.eulerAngles.x, 2);
+	}
+
+	[Fact]
+	public void TheRoundShadowTakesItsReservedPlaceInItsNextUpdateOnly() {
+		var play = new Play();
+		var shadow = new GameObject("Shadow").AddComponent<MarukageController>();
+		play.Do("wait 0.02");
+		shadow.SetPosition(new Vector3(1f, 0f, 2f));
+		Assert.Equal(Vector3.zero, shadow.transform.position);
+		play.Do("wait 0.02");
+		Assert.Equal(new Vector3(1f, 0f, 2f), shadow.transform.position);
+		shadow.transform.position = Vector3.zero;
+		play.Do("wait 0.02");
+		Assert.Equal(Vector3.zero, shadow.transform.position);
+	}
 }
