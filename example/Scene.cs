@@ -99,6 +99,7 @@ public class Scene
 		gm.bestScoreDisplayCtrl = Make("Best", title).AddComponent<BestScoreDisplayController>();
 		gm.bestScoreDisplayCtrl.bestText = Label("BestTime", gm.bestScoreDisplayCtrl.gameObject, "");
 		gm.bestScoreDisplayCtrl.updatedMark = Label("NewBest", gm.bestScoreDisplayCtrl.gameObject, "NEW").gameObject;
+		gm.bestScoreDisplayCtrl.updatedMark.SetActive(false);
 		Label("Guide", title, "1007");
 
 		var intro = Make("Introduction", canvas);
