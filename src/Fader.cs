@@ -126,8 +126,10 @@ public class Fader : MonoBehaviour {
 	void doFadeOutFinishCallback()
 	{
 		if( fadeOutFinishCallback != null ) {
-			fadeOutFinishCallback();
+			// Cleared before the call, so a callback that chains a new fade keeps its own callback.
+			Action callback = fadeOutFinishCallback;
 			fadeOutFinishCallback = null;
+			callback();
 		}
 	}
 }

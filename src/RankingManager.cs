@@ -49,9 +49,12 @@ public class RankingManager : ELDETEC.Unity.SingletonMonoBehaviour<RankingManage
 				success ? "Successed to report score" : "Failed to report score");
 		};
 		var id = androidLeaderBoardID;
-		GooglePlayManager.ActionScoreSubmited += (GP_LeaderboardResult result) => {
+		Action<GP_LeaderboardResult> submitted = null;
+		submitted = (GP_LeaderboardResult result) => {
+			GooglePlayManager.ActionScoreSubmited -= submitted;
 			callback(result.IsSucceeded);
 		};
+		GooglePlayManager.ActionScoreSubmited += submitted;
 		Singleton<GooglePlayManager>.Instance.SubmitScoreById(id, score);
 		SingletonMonoBehaviour<ELDETEC.Unity.DebugConsole>.Instance.Write("Report to " + id + ". score:" + score);
 	}

@@ -99,6 +99,9 @@ public class RuleTests
 		play.Do("wait 1");
 		Assert.Equal(1, covered);
 		Assert.Equal(1, uncovered);
+		fader.Fade(0.1f).OnFadeOutFinish(() => fader.Fade(0.1f).OnFadeOutFinish(() => uncovered++));
+		play.Do("wait 2");
+		Assert.Equal(2, uncovered);
 	}
 
 	[Fact]
