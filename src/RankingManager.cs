@@ -11,8 +11,6 @@ public class RankingManager : ELDETEC.Unity.SingletonMonoBehaviour<RankingManage
 {
 	private static System.Action<bool> reportScoreCallBack;
 
-	static Action<bool> xd;
-	static Action<bool> xe;
 	#region Inspector
 	public string androidLeaderBoardID = string.Empty;
 	public string iOSLeaderBoardID = string.Empty;
