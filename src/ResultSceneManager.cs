@@ -196,7 +196,7 @@ public class ResultSceneManager : ELDETEC.Unity.SingletonMonoBehaviour<ResultSce
 			case 3: this.eggFlat1.SetActive(true); break;
 			case 4: this.eggFlat2.SetActive(true); break;
 			case 5: this.eggFlat2.SetActive(true); break;
-			case 6: this.eggGrotesque.SetActive(true);
+			case GameParams.cGrotesqueRank: this.eggGrotesque.SetActive(true);
 				// This mosaic is switched off by SetEnable(false) when returning to the title.
 				SingletonMonoBehaviour<MosaicEffect>.Instance.Grotesque();
 				break;
