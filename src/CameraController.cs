@@ -54,8 +54,7 @@ public class CameraController : SingletonMonoBehaviour<CameraController> {
 		targetRotation = SingletonMonoBehaviour<GameParams>.Instance.cameraAngles[ index ];
 		// Reads this transform's rotation, which is cameraTransform itself, so the pitch eases
 		// from where it is now instead of jumping.
-		Vector3 r = transform.localRotation.eulerAngles;
-		currRotation = r.x;
+		currRotation = transform.localRotation.eulerAngles.x;
 	}
 
 
@@ -67,8 +66,7 @@ public class CameraController : SingletonMonoBehaviour<CameraController> {
 	// Use this for initialization
 	void Start () {
 		targetPosition = transform.localPosition;
-		Vector3 r = transform.localRotation.eulerAngles;
-		currRotation = r.x;
+		currRotation = transform.localRotation.eulerAngles.x;
 		targetRotation = currRotation;
 	}
 	

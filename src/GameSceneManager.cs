@@ -35,13 +35,11 @@ public class GameSceneManager : SingletonMonoBehaviour<GameSceneManager> {
 
 	public static int TimeToSec( float t )
 	{
-		int sec = (int)t % 60;
-		return sec;
+		return (int)t % 60;
 	}
 	public static int TimeToMinute( float t )
 	{
-		int minute = (int)( t / 60 );
-		return minute;
+		return (int)( t / 60 );
 	}
 	public static string TimeToDisplayString( float t )
 	{
@@ -79,14 +77,14 @@ public class GameSceneManager : SingletonMonoBehaviour<GameSceneManager> {
 		
 		//○秒
 		if ( minute == 0 ) {
-			return strSec.ToString() + TranslateManager.Instance.GetText( "1010" );
+			return strSec + TranslateManager.Instance.GetText( "1010" );
 		}
 		
 		//○分
 		if ( sec == 0 ) {
-			return retSting.ToString() + TranslateManager.Instance.GetText( "1010" );
+			return retSting + TranslateManager.Instance.GetText( "1010" );
 		}
-		return retSting.ToString() + TranslateManager.Instance.GetText( "1009" ) + strSec.ToString() + TranslateManager.Instance.GetText( "1010" );
+		return retSting + TranslateManager.Instance.GetText( "1009" ) + strSec + TranslateManager.Instance.GetText( "1010" );
 	}
 
 

@@ -65,8 +65,7 @@ public class ShareButton : MonoBehaviour
 	private void share() {
 		// The message is only the store link. The text language follows
 		// Application.systemLanguage, not Config.Language.
-		string message = string.Empty;
-        message = "https://play.google.com/store/apps/details?id=" + Config.androidAppId;
+		string message = "https://play.google.com/store/apps/details?id=" + Config.androidAppId;
 		float result = SingletonMonoBehaviour<GameSceneManager>.Instance.GetResult();
 		if(Application.systemLanguage == SystemLanguage.Japanese) {
             SocialConnector.Share ("【１分間たまご】で、" +

@@ -19,13 +19,11 @@ namespace Extentions
         /// The Text overloads scale the Text's transform.
         /// </summary>
         public static AnimUnit AnimScale(this Text text, Vector3 to_scale, float duration) {
-            var anim = text.transform.AnimScale(to_scale, duration);
-            return anim;
+            return text.transform.AnimScale(to_scale, duration);
         }
 
         public static AnimUnit AnimScale(this Text text, Vector3 from_scale, Vector3 to_scale, float duration) {
-            var anim = text.transform.AnimScale(from_scale, to_scale, duration);
-            return anim;
+            return text.transform.AnimScale(from_scale, to_scale, duration);
         }
 
         /// <summary>
