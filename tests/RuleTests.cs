@@ -4,7 +4,7 @@ using ELDETEC.Unity;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules that the jobs rest on.</summary>
+/// <summary>The rules that the game rests on.</summary>
 public class RuleTests
 {
 	[Fact]

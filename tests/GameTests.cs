@@ -4,8 +4,8 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job, each through the start's scene and its typed commands.</summary>
-public class JobTests
+/// <summary>What the game does, each through the start's scene and its typed commands.</summary>
+public class GameTests
 {
 	[Fact]
 	public void LaunchRestoresTheSavedStateAndFadesTheTitleIn() {
